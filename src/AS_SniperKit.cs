@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public static class AS_SniperKit {
+    public static AS_Environment Environment;
+}

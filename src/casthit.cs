@@ -1,0 +1,8 @@
+/// <summary>
+/// A ray hit record: index, distance and name.
+/// </summary>
+struct casthit {
+	public int index;
+	public float distance;
+	public string name;
+}
