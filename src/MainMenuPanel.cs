@@ -341,6 +341,7 @@ public class MainMenuPanel : MonoBehaviour {
 	/// </summary>
 	public void Share()
 	{
+		Application.OpenURL("mailto:?body=https://play.google.com/store/apps/details?id=com.renvevex.shooting.major.gun.simulator");
 	}
 	
 	/// <summary>
