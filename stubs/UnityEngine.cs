@@ -367,7 +367,7 @@ namespace UnityEngine
 		internal static Dictionary<GameObject, float> dying = new Dictionary<GameObject, float>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-		public static IEnumerable<GameObject> Objects => scene.Where(g => g);
+		public static IEnumerable<GameObject> Objects => scene;
 		public static GameObject Prefab(string name) => new GameObject(name, false);
 
 		public static void Run(float seconds)
@@ -408,6 +408,7 @@ namespace UnityEngine
 			invokes.Clear();
 			routines.Clear();
 			(loadedLevel, pendingLoad) = (pendingLoad, -1);
+			Console.WriteLine($"scene {loadedLevel} loaded");
 			scenes[loadedLevel]();
 			return true;
 		}

@@ -97,7 +97,10 @@ public class MenuTests : Play
 		Host.Boot();
 		Do("click Play");
 		Assert.False(Showing("level3"));
-		Do("click Level3");
+		// What the Level3 button calls; its scene loads at the frame's end.
+		Find("MainMenuPanel").GetComponent<MainMenuPanel>().Level3();
+		Assert.True(Showing("loading"));
+		Assert.Contains("scene 3 loaded", Do("wait 0.02"));
 		Assert.Equal(3, Application.loadedLevel);
 	}
 }
