@@ -24,8 +24,11 @@ namespace UnityEngine
 			foreach (var k in map.Values.OfType<MonoBehaviour>())
 				for (Type t = k.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
 					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (f.GetValue(k) is Object o && map.TryGetValue(o, out var m)) f.SetValue(k, m);
-						else if (f.GetValue(k) is Array a) f.SetValue(k, a.Clone());
+					{
+						var value = f.GetValue(k);
+						if (value is Object o && map.TryGetValue(o, out var m)) f.SetValue(k, m);
+						else if (value is Array a) f.SetValue(k, a.Clone());
+					}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (var k in map.Values.OfType<MonoBehaviour>()) Engine.Call(k, "Awake");
@@ -174,7 +177,6 @@ namespace UnityEngine
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Reflect(Vector3 v, Vector3 n) => v - 2 * Dot(v, n) * n;
-		public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
 	}
 
 	public struct Quaternion
