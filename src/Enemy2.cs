@@ -69,7 +69,7 @@ public class Enemy2 : MonoBehaviour {
 		{
 			
 			Debug.DrawLine (sight.origin, hit.point, Color.red);
-			if ( hit.collider.tag == "Player") {
+			if ( hit.collider.tag == "Player" && Time.timeScale != 0) {
 				Blood.GetComponent<Image> ().enabled = true;
 				transform.GetChild (0).transform.gameObject.SetActive (true);
 				Slider.GetComponent<Slider> ().value = Slider.GetComponent<Slider> ().value-1;

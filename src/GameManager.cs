@@ -68,6 +68,8 @@ public class GameManager : MonoBehaviour {
 	/// bool to set and unset the pause functionality 
 	/// </summary>
 	public static bool pause;
+
+	bool complete;
 														
 
 	
@@ -180,7 +182,8 @@ public class GameManager : MonoBehaviour {
 	}
 	public void MissionComplete()
 	{
-		StartCoroutine (MC ());
+		if (!complete) StartCoroutine (MC ());
+		complete = true;
 	}
 	public  IEnumerator MC()
 	{

@@ -14,7 +14,7 @@ public class explosionForce : MonoBehaviour {
 
         // Delayed so the sound can finish; everything else happens once, here.
         Destroy(gameObject, waitTime);
-        int sndnumber = Random.Range(1, explodeSounds.Length);
+        int sndnumber = Random.Range(explodeSounds.Length > 1 ? 1 : 0, explodeSounds.Length);
         myaudio.clip = explodeSounds[sndnumber];
         myaudio.pitch = 0.9f + 0.1f * Random.value;
         myaudio.PlayOneShot(myaudio.clip);

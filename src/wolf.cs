@@ -41,13 +41,20 @@ public class wolf : MonoBehaviour {
 		}
 	}
 
+	void OnCollisionExit (Collision col) {
+		if (col.gameObject.tag == "Player" && anim == "Attack2") {
+			anim = "walk";
+			StopAllCoroutines ();
+		}
+	}
+
 	public IEnumerator BloodOnOFF () {
 		GameObject.FindGameObjectWithTag ("Slider").GetComponent<Slider> ().value = GameObject.FindGameObjectWithTag ("Slider").GetComponent<Slider> ().value - 2;
 		GameObject.FindGameObjectWithTag ("Blood").GetComponent<Image> ().enabled = false;
 		yield return new WaitForSeconds (2f);
 		GameObject.FindGameObjectWithTag ("Blood").GetComponent<Image> ().enabled = true;
 		yield return new WaitForSeconds (0.5f);
-		StartCoroutine (BloodOnOFF ());
+		if (anim == "Attack2") StartCoroutine (BloodOnOFF ());
 		if (GameObject.FindGameObjectWithTag ("Slider").GetComponent<Slider> ().value <= 0) {
 			GameManager.game_manager.MissionFailed ();
 		}

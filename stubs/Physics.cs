@@ -138,6 +138,11 @@ namespace UnityEngine
 				foreach (var c in me.gameObject.components.ToArray()) Engine.Call(c, "OnCollisionEnter", new Collision { relativeVelocity = relative, collider = other });
 				foreach (var c in other.gameObject.components.ToArray()) Engine.Call(c, "OnCollisionEnter", new Collision { relativeVelocity = relative, collider = me });
 			}
+			foreach (var (me, other) in contacts.Except(now).Where(p => p.Item1 && p.Item2).ToArray())
+			{
+				foreach (var c in me.gameObject.components.ToArray()) Engine.Call(c, "OnCollisionExit", new Collision { collider = other });
+				foreach (var c in other.gameObject.components.ToArray()) Engine.Call(c, "OnCollisionExit", new Collision { collider = me });
+			}
 			contacts = now;
 		}
 	}

@@ -126,6 +126,7 @@ namespace UnityEngine
 		internal bool started;
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 		public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
+		public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
 		public static void print(object message) => Console.WriteLine(message);
 	}
 

@@ -191,25 +191,38 @@ public class CombatTests : Play
 		var health = Health;
 		Do("wait 0.1");
 		Assert.Equal(health - 5, Health);
-		Do("wait 2");
+		Do("click ButtonGamePaused", "wait 1");
+		Assert.Equal(health - 5, Health);
+		var output = Do("click ButtonGameResume", "wait 2");
 		Assert.True(Showing("PanelFailed"));
+		Assert.Single(output.Split('\n'), line => line == "my mission failed adds");
 	}
 
 	[Fact]
-	public void WolfBitesEveryTwoAndAHalfSecondsAndDiesToTwentyBullets()
+	public void WolfBitesEveryTwoAndAHalfSecondsWhileOnThePlayerAndDiesToTwentyBullets()
 	{
 		Mission(3);
 		var wolf = Find("wolf").GetComponent<Animation>();
-		for (int i = 0; i < 500 && wolf.playing != "Attack2"; i++) Do("wait 0.02");
+		Action reach = () => { for (int i = 0; i < 500 && wolf.playing != "Attack2"; i++) Do("wait 0.02"); };
+		reach();
 		Do("wait 0.02");
 		// Soldiers take 5 a shot, so what is left over 5 counts the wolf's bites of 2.
 		Assert.Equal(3, Health % 5);
 		Do("wait 2.5");
 		Assert.Equal(1, Health % 5);
+		// Away from the wolf the biting stops; it starts again when the wolf reaches the player.
+		Do("click back_enter", "wait 0.5", "click back_exit");
+		Assert.Equal("walk", wolf.playing);
+		reach();
+		Do("wait 2.3");
+		Assert.Equal(4, Health % 5);
 		for (int i = 0; i < 19; i++) Do("shoot wolf");
 		Assert.Equal("Attack2", wolf.playing);
-		Do("shoot wolf", "wait 2.1");
+		Do("shoot wolf");
+		var bitten = Health % 5;
+		Do("wait 2.1");
 		Assert.Equal("Death", wolf.playing);
+		Assert.Equal(bitten, Health % 5);
 		Assert.True(Showing("PanelComplete"));
 	}
 }
