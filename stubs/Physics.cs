@@ -134,16 +134,17 @@ namespace UnityEngine
 				body.transform.position += move * Math.Max(0, first - skin / 2 / move.magnitude);
 				body.velocity = default;
 				now.Add((me, other));
-				if (contacts.Contains((me, other))) continue;
-				foreach (var c in me.gameObject.components.ToArray()) Engine.Call(c, "OnCollisionEnter", new Collision { relativeVelocity = relative, collider = other });
-				foreach (var c in other.gameObject.components.ToArray()) Engine.Call(c, "OnCollisionEnter", new Collision { relativeVelocity = relative, collider = me });
+				if (!contacts.Contains((me, other))) Tell("OnCollisionEnter", me, other, relative);
 			}
-			foreach (var (me, other) in contacts.Except(now).Where(p => p.Item1 && p.Item2).ToArray())
-			{
-				foreach (var c in me.gameObject.components.ToArray()) Engine.Call(c, "OnCollisionExit", new Collision { collider = other });
-				foreach (var c in other.gameObject.components.ToArray()) Engine.Call(c, "OnCollisionExit", new Collision { collider = me });
-			}
+			foreach (var (me, other) in contacts.Except(now).Where(p => p.Item1 && p.Item2).ToArray()) Tell("OnCollisionExit", me, other, default);
 			contacts = now;
+		}
+
+		// Sends a collision message to both sides, each told of the other.
+		static void Tell(string message, BoxCollider a, BoxCollider b, Vector3 relative)
+		{
+			foreach (var c in a.gameObject.components.ToArray()) Engine.Call(c, message, new Collision { relativeVelocity = relative, collider = b });
+			foreach (var c in b.gameObject.components.ToArray()) Engine.Call(c, message, new Collision { relativeVelocity = relative, collider = a });
 		}
 	}
 }
