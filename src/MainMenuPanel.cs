@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public class MainMenuPanel : MonoBehaviour {
-	public static bool abc = false;
-	public static bool asd;
+	public static bool playPressed = false;
+	public static bool splashShown;
 				
 	/// <summary>
 	/// The main menu panel.
@@ -262,11 +262,11 @@ public class MainMenuPanel : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("Level15") == 2) {
 			level15.SetActive (false);
 		}
-		if (!abc) {
+		if (!playPressed) {
 			addload_panel.SetActive (true);
 			Invoke ("showsplash", 7f);
 		}
-		if (abc) {
+		if (playPressed) {
 			print ("showing startapp");
 			Invoke ("mystartapp", 0.3f);
 		}
@@ -316,7 +316,7 @@ public class MainMenuPanel : MonoBehaviour {
 	{
 		AdsManager.Instance.showAdmobInterstitial ();
 		addload_panel.SetActive (false);
-		asd = true;
+		splashShown = true;
 	}
 	/// <summary>
 	/// Forplaybutton
@@ -332,7 +332,7 @@ public class MainMenuPanel : MonoBehaviour {
 		LevelPanel.SetActive (true);
 		ExitPanel.SetActive (false);
 		MMPanel.SetActive (false);
-		abc = true;
+		playPressed = true;
 		AdsManager.Instance.ShowHeyzappUnityApplovin ();
 
 	}

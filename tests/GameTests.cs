@@ -16,7 +16,7 @@ public abstract class Play : IDisposable
 	protected Play()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
-		MainMenuPanel.abc = false;
+		MainMenuPanel.playPressed = false;
 		Console.SetOut(output);
 		Host.Boot();
 	}
