@@ -182,10 +182,10 @@ public class GameManager : MonoBehaviour {
 	}
 	public void MissionComplete()
 	{
-		if (!complete) StartCoroutine (MC ());
+		if (!complete) StartCoroutine (MissionCompleteRoutine ());
 		complete = true;
 	}
-	public  IEnumerator MC()
+	public  IEnumerator MissionCompleteRoutine()
 	{
 		yield return new WaitForSeconds (2);
 		only_pause ();
