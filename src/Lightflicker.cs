@@ -3,7 +3,7 @@ using UnityEngine;
 public class Lightflicker : MonoBehaviour
 {
     private Light mylight;
-    private float randomintensity;
+    private float noiserow;
 
     public float minFlickerIntensity = 0.5f;
     public float maxFlickerIntensity = 2.5f;
@@ -11,12 +11,12 @@ public class Lightflicker : MonoBehaviour
     void Start()
     {
         // A random noise row, so lights flicker out of step.
-        randomintensity = Random.Range(0f, 6f);
+        noiserow = Random.Range(0f, 6f);
     }
 
     void Update()
     {
-        var flickernoise = Mathf.PerlinNoise(randomintensity, Time.time);
+        var flickernoise = Mathf.PerlinNoise(noiserow, Time.time);
         mylight = GetComponent<Light>();
         // Noise runs about 0 to 1, so intensity stays between min and max.
         mylight.intensity = Mathf.Lerp(minFlickerIntensity, maxFlickerIntensity, flickernoise);
