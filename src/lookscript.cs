@@ -61,16 +61,16 @@ stopnewfun = true;
     void attack()
     {
 
-        Vector3 direction1 = player1.transform.position - MuzzleInitialPoint.position;
+        Vector3 direction = player1.transform.position - MuzzleInitialPoint.position;
         RaycastHit hit;
        
-        if (Physics.Raycast(MuzzleInitialPoint.position, direction1, out hit))
+        if (Physics.Raycast(MuzzleInitialPoint.position, direction, out hit))
         {
-            Vector3 myreflec1 = hit.point - MuzzleInitialPoint.position;
-            Vector3 reflec2 = Vector3.Reflect(myreflec1, hit.normal);
+            Vector3 incoming = hit.point - MuzzleInitialPoint.position;
+            Vector3 reflection = Vector3.Reflect(incoming, hit.normal);
 
             Debug.DrawLine(MuzzleInitialPoint.position, hit.point, Color.red);
-            Debug.DrawRay(hit.point, reflec2, Color.green);
+            Debug.DrawRay(hit.point, reflection, Color.green);
             
             // Only fires when the first thing hit is the player, so cover blocks the shot.
             if (hit.collider.tag == "Player1"||hit.collider.tag== "MainCamera")
